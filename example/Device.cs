@@ -76,18 +76,18 @@ namespace Example
             }
         }
 
-        // Calls a public method on the first active component of the type, converting each
-        // argument to its parameter's type.
+        // Calls a public method on the first active component of the type (or a static one, such
+        // as UnityEngine.Random InitState), converting each argument to its parameter's type.
         static void Call(string typeName, string methodName, string[] args)
         {
             Type type = typeof(fireBaseManager).Assembly.GetType(typeName);
-            UnityEngine.Object target = UnityEngine.Object.FindObjectOfType(type);
-            if (target == null)
+            var method = type.GetMethods().First(m => m.Name == methodName && m.GetParameters().Length == args.Length);
+            UnityEngine.Object target = method.IsStatic ? null : UnityEngine.Object.FindObjectOfType(type);
+            if (!method.IsStatic && target == null)
             {
                 Debug.Log("no active " + typeName);
                 return;
             }
-            var method = type.GetMethods().First(m => m.Name == methodName && m.GetParameters().Length == args.Length);
             var parameters = method.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
             method.Invoke(target, parameters);
         }
@@ -122,8 +122,9 @@ namespace Example
                 if (animator?.lastTrigger != null)
                     parts.Add("animator " + animator.lastTrigger);
                 squarProps square = go.GetComponent<squarProps>();
-                if (square != null && square.pucks.Count > 0)
-                    parts.Add("pieces " + string.Join(" ", square.pucks.Select(p => p.name)));
+                var pieces = square?.pucks.Where(p => p.GetActive()).Select(p => p.name).ToList();
+                if (pieces?.Count > 0)
+                    parts.Add("pieces " + string.Join(" ", pieces));
                 if (parts.Count > 0)
                     Debug.Log(go.name + ": " + string.Join(", ", parts));
             }

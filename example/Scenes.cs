@@ -4,6 +4,7 @@
  * blank placeholders named for what they show.
  */
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -141,6 +142,102 @@ namespace Example
             Tappable("back", canvas, c.back);
         }
 
-        static void Match() { }
+        // Scene 4: the board (a ring of 64 squares; each colour enters at its start square's next
+        // and turns from the ring square before it into its home column and fort), the pieces,
+        // shells, controls, player panels and the dialog.
+        static void Match()
+        {
+            gameController g = null;
+            settings s = null;
+            GameObject canvas = Common(() => g.showSettings());
+            s = GameObject.Find("settings").GetComponent<settings>();
+            play p = canvas.With<play>(c =>
+            {
+                c.openShell = Sprite("openShell");
+                c.closedShell = Sprite("closedShell");
+                c.clickSound = c.puckMoveSound = c.flipSound = c.timeRunningOutSound = new AudioClip();
+            });
+            canvas.With<AI>();
+            canvas.With<PhotonView>(v => v.viewID = 1);
+            g = canvas.With<gameController>(c =>
+            {
+                c.possibleAvatar = Enumerable.Range(0, 4).Select(n => Sprite("avatar" + n)).ToArray();
+                c.settings = GameObject.Find("settings").GetComponent<Canvas>();
+            });
+
+            squarProps Square(string name) => Make(name, canvas).With<squarProps>(q => q.pucks = new List<GameObject>());
+            var ring = Enumerable.Range(0, 64).Select(n => Square("square" + n)).ToArray();
+            for (int n = 0; n < 64; n++)
+            {
+                ring[n].next = ring[(n + 1) % 64].gameObject;
+                ring[n].safeHouse = n % 8 == 0;
+            }
+            string[] colours = { "red", "blue", "yellow", "green" };
+            for (int c = 0; c < 4; c++)
+            {
+                string colour = colours[c], Colour = char.ToUpper(colour[0]) + colour.Substring(1);
+                var player = (gamePlayUtilities.possiblePlayers)Enum.Parse(typeof(gamePlayUtilities.possiblePlayers), colour);
+                GameObject home = Square("fort" + Colour).gameObject;
+                for (int n = 8; n >= 0; n--)
+                {
+                    squarProps square = Square(colour + "Home" + n);
+                    square.next = home;
+                    home = square.gameObject;
+                }
+                squarProps before = ring[(c * 16 + 63) % 64];
+                before.special = player;
+                before.nextSpecial = home;
+                var pucks = Enumerable.Range(1, 4).Select(n =>
+                {
+                    GameObject puck = Make(colour + n, canvas);
+                    puck.With<puckProps>(q => { q.puckColor = player; q.puckMoveAudio = q.puckdeath = q.puckSafeHouse = new AudioClip(); });
+                    Make("arrow", puck).SetActive(false);
+                    Make("crown", puck).With<Image>(i => { i.sprite = Sprite("crown"); i.enabled = false; });
+                    return puck;
+                }).ToArray();
+                squarProps start = Square(colour + "Start");
+                start.next = ring[c * 16].gameObject;
+                start.pucks.AddRange(pucks);
+                typeof(gameController).GetField(colour + "Pucks").SetValue(g, pucks);
+                typeof(gameController).GetField(colour + "Start").SetValue(g, start.gameObject);
+                typeof(gameController).GetField(colour + "Timer").SetValue(g, Make("Timer" + Colour, canvas));
+                GameObject avatar = Make("player" + Colour, canvas);
+                avatar.With<Image>(i => i.sprite = Sprite("avatar0"));
+                Make("highlight", avatar).SetActive(false);
+                Label(Colour + "NameText", Make(Colour + "Name", canvas));
+                Label("player" + Colour + "StarText", Make("player" + Colour + "Star", canvas));
+            }
+
+            p.images = Enumerable.Range(1, 6).Select(n =>
+            {
+                GameObject shell = Make("shell" + n, canvas);
+                shell.With<Image>(i => i.sprite = p.closedShell);
+                shell.With<Animator>(a => a.enabled = false);
+                return shell;
+            }).ToArray();
+            Button moveButton = Tappable("moveButton", canvas, () => p.selectedMove(false), false);
+            moveButton.gameObject.With<Outline>(o => o.enabled = false);
+            p.move = Label("move", moveButton.gameObject);
+            Button specialButton = Tappable("specialButton", canvas, () => p.selectedMove(true), false);
+            specialButton.gameObject.With<Outline>(o => o.enabled = false);
+            p.specialMove = Label("specialMove", specialButton.gameObject);
+            Label("flipText", Tappable("flip", canvas, p.flip_play).gameObject, "Flip");
+            Tappable("switch", canvas, p.switchPuck, false);
+            p.landingAim = Make("landingAim", canvas);
+            p.landingAim.SetActive(false);
+            Label("midTimer", canvas);
+            Tappable("back", canvas, g.back);
+
+            GameObject dialog = Panel("dialog").gameObject;
+            Dialog d = dialog.With<Dialog>();
+            d.Yes = Tappable("Yes", dialog, d.accept).GetComponent<Image>();
+            d.No = Tappable("No", dialog, d.reject).GetComponent<Image>();
+            d.OK = Tappable("OK", dialog, () => { d.showAds(); d.accept(); }).GetComponent<Image>();
+            d.quit = Label("quit", dialog, "Do you want to leave the game?", false);
+            d.win = Label("win", dialog, "You won ", false);
+            d.loose = Label("loose", dialog, "You lost\n", false);
+            foreach (Image i in new[] { d.Yes, d.No, d.OK })
+                i.enabled = false;
+        }
     }
 }

@@ -87,7 +87,7 @@ namespace UnityEngine
         {
             foreach (Transform child in transform.children.ToList())
                 child.gameObject.Remove();
-            alive = false;
+            alive = activeSelf = false;
             transform.SetParent(null);
             Engine.objects.Remove(this);
             Engine.Stop(c => c.owner.gameObject == this);
