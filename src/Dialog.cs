@@ -24,8 +24,8 @@ public class Dialog : MonoBehaviour {
             {
                 win.text = "Network error\n" + win.text;
                 loose.text = "Network error\n" + loose.text;
-                calculateWinner(winner);
-                
+                // The ranking is left to the branch below, which runs for this case too; called
+                // here as well, it paid the experience twice.
             }
             if (winner==GameObject.Find("Canvas").GetComponent<gameController>().thisPlayer)
             {

@@ -605,7 +605,10 @@ public class gameController : Photon.MonoBehaviour
             }
 
             object[] parms = { puck.name, numbersquars };
-            photonView.RPC("Networkmove", PhotonTargets.OthersBuffered, parms);
+            // A capture (0) is not sent: every device replays the capturing move and sends the
+            // piece home itself, and a second move(0) ran it home twice.
+            if (numbersquars != 0)
+                photonView.RPC("Networkmove", PhotonTargets.OthersBuffered, parms);
         }
     }
 
@@ -685,6 +688,8 @@ public class gameController : Photon.MonoBehaviour
     [PunRPC]
     public void winningConditionsSync(possiblePlayers winner)
     {
+        // Once a result is shown, Update no longer checks for players leaving.
+        enabled = false;
         GameObject.Find("dialog").GetComponent<Dialog>().showDialog(false, winner);
     }
 
@@ -712,8 +717,10 @@ public class gameController : Photon.MonoBehaviour
             }
             if (PhotonNetwork.playerList.Length < PhotonNetwork.room.MaxPlayers)
             {
-                object[] parms1 = { possiblePlayers.none };
-                photonView.RPC("winningConditionsSync", PhotonTargets.OthersBuffered, parms1);
+                // Every device still in the room sees the departure itself and shows its own
+                // network-error result; sent to the others, it reached nobody in a two-player
+                // room and was sent again every frame.
+                winningConditionsSync(possiblePlayers.none);
             }
 
         }

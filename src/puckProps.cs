@@ -38,11 +38,12 @@ public class puckProps : MonoBehaviour
         //if the number of squars is 0, so the puck should die
         if (numberOfSquars == 0)
         {
-            // Sync reads squarMoves[puckAtsquar] before moveToHouse decrements it, so other
-            // devices get the square the piece died on. The square making the capture clears its
-            // own list after this call, so this branch does not call removePuck.
+            // Sync reads squarMoves[puckAtsquar] before moveToHouse decrements it; it records the
+            // start square for the owner and sends nothing, as every device resolves the capture
+            // itself. The square making the capture clears its own list after this call, so this
+            // branch does not call removePuck.
             GameObject.Find("Canvas").GetComponent<AudioSource>().PlayOneShot(puckdeath);
-            //sync start move of puck with other devices
+            //record the puck's return to its start square
             GameObject.Find("Canvas").GetComponent<gameController>().movmentSync(this.gameObject, squarMoves[puckAtsquar], numberOfSquars);
 
             StartCoroutine(moveToHouse());

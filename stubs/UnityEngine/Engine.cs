@@ -118,7 +118,7 @@ namespace UnityEngine
             }
             catch (Exception e)
             {
-                Debug.Log(e is TargetInvocationException ? e.InnerException : e);
+                Debug.Log((e is TargetInvocationException ? e.InnerException : e).ToString());
             }
         }
 
