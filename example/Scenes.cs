@@ -190,7 +190,7 @@ namespace Example
                 var pucks = Enumerable.Range(1, 4).Select(n =>
                 {
                     GameObject puck = Make(colour + n, canvas);
-                    puck.With<puckProps>(q => { q.puckColor = player; q.puckMoveAudio = q.puckdeath = q.puckSafeHouse = new AudioClip(); });
+                    puck.With<puckProps>(q => { q.puckColor = player; q.tillFort = 84; q.puckMoveAudio = q.puckdeath = q.puckSafeHouse = new AudioClip(); });
                     Make("arrow", puck).SetActive(false);
                     Make("crown", puck).With<Image>(i => { i.sprite = Sprite("crown"); i.enabled = false; });
                     return puck;

@@ -99,7 +99,9 @@ public class Dialog : MonoBehaviour {
         }
          gamePlayUtilities.possiblePlayers[] players = new gamePlayUtilities.possiblePlayers[4];
          int[] sortedToWin = new int[] { -1, -1, -1, -1 };
-        int comparer =90;
+        // An insertion sort by the steps still to go: the first comparer must exceed any sum of four
+        // pieces (up to 4 x 84), and each slot of sortedToWin holds that slot's steps.
+        int comparer = int.MaxValue;
         for (int i = 0; i < PhotonNetwork.room.MaxPlayers; i++)
         {
             if (ToWin[i] > -1)
@@ -122,13 +124,13 @@ public class Dialog : MonoBehaviour {
                             sortedToWin[2] = sortedToWin[1];
                         }
                     }
-                    if (players[1] != gamePlayUtilities.possiblePlayers.none)
+                    if (players[0] != gamePlayUtilities.possiblePlayers.none)
                     {
                         players[1] = players[0];
                         sortedToWin[1] = sortedToWin[0];
                     }
                     comparer = ToWin[i];
-                    sortedToWin[0] =i;                    
+                    sortedToWin[0] = ToWin[i];
                         switch (i)
                         {
                             case 0:
@@ -153,12 +155,13 @@ public class Dialog : MonoBehaviour {
                     {
                         if (ToWin[i] < sortedToWin[ii])
                         {
-                            if (PhotonNetwork.room.MaxPlayers == 4)
+                            // Shifts the slots below down, within the four slots.
+                            if (PhotonNetwork.room.MaxPlayers == 4 && ii < 2)
                             {
                                 players[ii + 2] = players[ii + 1];
                                 sortedToWin[ii+2] = sortedToWin[ii+1];
                             }
-                            if (PhotonNetwork.room.MaxPlayers >= 3)
+                            if (PhotonNetwork.room.MaxPlayers >= 3 && ii < 3)
                             {
                                 players[ii + 1] = players[ii];
                                 sortedToWin[ii+1] = sortedToWin[ii];
@@ -181,7 +184,8 @@ public class Dialog : MonoBehaviour {
                             }
                             break;
                         }
-                        else
+                        // Takes the first empty slot; a filled one it does not beat is passed over.
+                        else if (sortedToWin[ii] == -1)
                         {
                             sortedToWin[ii] = ToWin[i];
                             switch (i)
@@ -199,6 +203,7 @@ public class Dialog : MonoBehaviour {
                                     players[ii] = gamePlayUtilities.possiblePlayers.blue;
                                     break;
                             }
+                            break;
                         }
                     }                    
                     

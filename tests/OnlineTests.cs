@@ -35,7 +35,8 @@ namespace Tests
         [Fact]
         public void AMatchBetweenTwoDevicesPaysTheWinner()
         {
-            var run = new HostRun(Online("1", "alice", "room1").Concat(Online("2", "bob", "room1")).ToArray());
+            var run = new HostRun(Online("1", "alice", "room1").Concat(Online("2", "bob", "room1"))
+                .Concat(new[] { "call UnityEngine.Random InitState 2", "device 1", "call UnityEngine.Random InitState 1" }).ToArray());
             string shown = "";
             for (int i = 0; i < 30 && !shown.Contains("win: text"); i++)
                 shown = run.Do("wait 600", "device 1", "show", "device 2", "show");
@@ -96,6 +97,18 @@ namespace Tests
             string shown = run.Do("click back", "wait 2", "show");
             Assert.Contains("coins: text \"6000\"", shown);
             Assert.DoesNotContain("waiting for player", shown);
+        }
+
+        [Fact]
+        public void PlayersLeftAfterADepartureAreRankedOnceEach()
+        {
+            var run = new HostRun(Online("1", "alice", "room1", 3).Concat(Online("2", "bob", "room1", 3)).Concat(Online("3", "carol", "room1", 3))
+                .Concat(new[] { "wait 300", "click back", "click Yes", "wait 1", "device 1", "show", "device 2", "show" }).ToArray());
+            string shown = run.Do("device 1", "show", "device 2", "show");
+            var ranks = new[] { "You won 6000and 500 experience", "You're second, you received 250 experience", "You're third, you received 125 experience" };
+            var counts = ranks.Select(r => shown.Split(r).Length - 1).ToArray();
+            Assert.Equal(2, counts.Sum());
+            Assert.True(counts.All(c => c <= 1));
         }
 
         [Fact]
