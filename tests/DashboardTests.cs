@@ -68,6 +68,14 @@ namespace Tests
         }
 
         [Fact]
+        public void InvitesAreOnlyForFacebookLogins()
+        {
+            Assert.Contains("inviteFriends takes no tap", new HostRun(HostRun.SignIn("local")).Do("click inviteFriends"));
+            var run = new HostRun("call UnityEngine.PlayerPrefs SetString loginType facebook", HostRun.SignIn("friendly"));
+            Assert.Contains("Facebook invite: Come play this great game with me", run.Do("click inviteFriends"));
+        }
+
+        [Fact]
         public void EditProfileOpensSceneOne()
         {
             var run = new HostRun(HostRun.SignIn("editor"), "click settingsButton", "click editProfile");

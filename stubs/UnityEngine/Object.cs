@@ -37,7 +37,6 @@ namespace UnityEngine
         internal bool kept, alive = true;
         public bool activeSelf { get; private set; } = true;
         public Transform transform { get; }
-        public GameObject gameObject => this;
 
         public GameObject(string name, GameObject parent = null)
         {
@@ -110,7 +109,7 @@ namespace UnityEngine
         public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal readonly List<Transform> children = new List<Transform>();
         public Transform parent { get; private set; }
@@ -120,7 +119,6 @@ namespace UnityEngine
         public Transform root => parent == null ? this : parent.root;
         public Transform GetChild(int index) => children[index];
         public Transform FindChild(string name) => children.FirstOrDefault(c => c.name == name);
-        public IEnumerator GetEnumerator() => children.GetEnumerator();
 
         public void SetParent(Transform newParent)
         {
