@@ -79,26 +79,20 @@ namespace Tests
         }
 
         [Fact]
-        public void ComputerAvoidsABlockedSafeHouse()
+        public void ComputerLandsOnASafeHouseUnlessAnotherColourHoldsIt()
         {
-            var run = Match(new[] { "call gameController stopWaitingforFlip" }
-                .Concat(Place("red1", 50)).Concat(Place("yellow1", 13)).Concat(Place("yellow2", 15))
-                .Concat(new[] { "wait 8", Seed(3), "call gameController changeTurn", "wait 4" }).ToArray());
-            string shown = run.Show();
-            Assert.Contains("square38: pieces yellow1", shown);
-            Assert.Contains("square37: pieces yellow2", shown);
-            Assert.Contains("square40: pieces red1\n", shown);
-        }
-
-        [Fact]
-        public void ComputerPrefersLandingOnASafeHouse()
-        {
-            var run = Match(new[] { "call gameController stopWaitingforFlip" }
+            // The computer flips 3: yellow1 goes from square35 to square38, yellow2 from square37
+            // to the safe square40.
+            string Turn(params string[] blocker) => Match(new[] { "call gameController stopWaitingforFlip" }.Concat(blocker)
                 .Concat(Place("yellow1", 13)).Concat(Place("yellow2", 15))
-                .Concat(new[] { "wait 3", Seed(3), "call gameController changeTurn", "wait 4" }).ToArray());
-            string shown = run.Show();
-            Assert.Contains("square35: pieces yellow1", shown);
-            Assert.Contains("square40: pieces yellow2", shown);
+                .Concat(new[] { "wait 8", Seed(3), "call gameController changeTurn", "wait 4" }).ToArray()).Show();
+            string free = Turn();
+            Assert.Contains("square35: pieces yellow1", free);
+            Assert.Contains("square40: pieces yellow2", free);
+            string blocked = Turn(Place("red1", 50));
+            Assert.Contains("square38: pieces yellow1", blocked);
+            Assert.Contains("square37: pieces yellow2", blocked);
+            Assert.Contains("square40: pieces red1\n", blocked);
         }
 
         [Fact]
