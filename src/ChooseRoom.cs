@@ -96,8 +96,8 @@ public class ChooseRoom : MonoBehaviour {
                 Hashtable expectedCustomRoomProperties = new Hashtable();
 				expectedCustomRoomProperties.Add("coins", coinsToUse);
 
-				// Filters on both stake and max player count; the create fallback runs only when
-				// this call returns false.
+				// Filters on both stake and max player count. This call returns false only when the
+				// request cannot be sent; one that finds no room comes back in OnPhotonRandomJoinFailed.
 				if (!PhotonNetwork.JoinRandomRoom(expectedCustomRoomProperties, (byte)roomPlayers))
 				{
                     RoomOptions opt = new RoomOptions() { MaxPlayers = (byte)roomPlayers, PlayerTtl = 2500, IsVisible = true, IsOpen = true, CustomRoomPropertiesForLobby = new string[] { "coins" } };
@@ -111,6 +111,18 @@ public class ChooseRoom : MonoBehaviour {
 				}
 			}
 		}
+	}
+	// No open room matched the stake and player count, so one is created as above.
+	private void OnPhotonRandomJoinFailed()
+	{
+		RoomOptions opt = new RoomOptions() { MaxPlayers = (byte)roomPlayers, PlayerTtl = 2500, IsVisible = true, IsOpen = true, CustomRoomPropertiesForLobby = new string[] { "coins" } };
+		Hashtable _customProp = new Hashtable();
+		_customProp.Add("coins", coinsToUse);
+		opt.CustomRoomProperties = _customProp;
+
+		PhotonNetwork.CreateRoom(null, opt, null);
+
+		ChoosenRoom.transform.FindChild("room").GetComponent<Text>().text = "creating Room";
 	}
 	private void OnJoinedRoom()
 	{

@@ -1,7 +1,8 @@
 /*
  * Stand-in for the Photon PUN client: PhotonNetwork talks to the in-process room server that the
- * host hands in (server). Once connected, each frame it sends OnJoinedRoom after a join and runs
- * the RPCs that reached this device, in order, on the PhotonView of the same viewID.
+ * host hands in (server). Once connected, each frame it sends OnJoinedRoom after a join (or
+ * OnPhotonRandomJoinFailed after a random join that found no room) and runs the RPCs that reached
+ * this device, in order, on the PhotonView of the same viewID.
  */
 using System;
 using System.Linq;
@@ -73,7 +74,7 @@ public static class PhotonNetwork
 {
     public static PhotonServer.Server server;
     static PhotonServer.Player me;
-    static bool joined;
+    static bool joined, joinFailed;
     public static bool isMessageQueueRunning = true;
 
     public static bool connectedAndReady => me != null;
@@ -99,8 +100,13 @@ public static class PhotonNetwork
         return joined = true;
     }
 
-    public static bool JoinRandomRoom(Hashtable expectedCustomRoomProperties, byte expectedMaxPlayers) =>
+    // As PUN: true once the request is sent; whether a room was found comes back next frame.
+    public static bool JoinRandomRoom(Hashtable expectedCustomRoomProperties, byte expectedMaxPlayers)
+    {
         joined = server.JoinRandom(me, expectedCustomRoomProperties, expectedMaxPlayers) != null;
+        joinFailed = !joined;
+        return true;
+    }
 
     // The server is in this process.
     public static int GetPing() => 0;
@@ -131,6 +137,12 @@ public static class PhotonNetwork
             joined = false;
             foreach (var b in Engine.behaviours.ToArray())
                 Engine.Call(b, "OnJoinedRoom");
+        }
+        if (joinFailed)
+        {
+            joinFailed = false;
+            foreach (var b in Engine.behaviours.ToArray())
+                Engine.Call(b, "OnPhotonRandomJoinFailed");
         }
         while (me != null && isMessageQueueRunning && me.Inbox.Count > 0)
         {
