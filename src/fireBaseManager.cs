@@ -2,8 +2,10 @@ using UnityEngine;
 
 using Firebase;
 using Firebase.Database;
+using Firebase.Extensions;
 using Firebase.Unity.Editor;
 using UnityEngine.SceneManagement;
+using System.Threading.Tasks;
 
 public class fireBaseManager : MonoBehaviour {
     private static fireBaseManager _notToDestory;
@@ -32,7 +34,8 @@ public class fireBaseManager : MonoBehaviour {
     public void InitializeFirebase(string usrID,int sceneToLoad)
     {
         userID = usrID;
-        FirebaseDatabase.DefaultInstance.GetReference("Users").GetValueAsync().ContinueWith(task =>
+        // The continuation sets PlayerPrefs and loads a scene, which only the main thread may do.
+        FirebaseDatabase.DefaultInstance.GetReference("Users").GetValueAsync().ContinueWithOnMainThread(task =>
         {
 
             if (task.IsFaulted)
@@ -58,7 +61,7 @@ public class fireBaseManager : MonoBehaviour {
         PlayerPrefs.SetInt(fireBaseKeys[1], System.Convert.ToInt32(getfireBaseData(1)));
         PlayerPrefs.SetInt(fireBaseKeys[2], System.Convert.ToInt32(getfireBaseData(2)));
         PlayerPrefs.SetInt(fireBaseKeys[3], System.Convert.ToInt32(getfireBaseData(3)));        
-        SceneManager.LoadScene(2);
+        SceneManager.LoadScene(sceneToLoad);
     }
     private void CreateUserAssets(int sceneToLoad)
     {
@@ -70,14 +73,15 @@ public class fireBaseManager : MonoBehaviour {
         PlayerPrefs.SetInt(fireBaseKeys[2], level);
         PlayerPrefs.SetInt(fireBaseKeys[3],UserAvatar);
         DataBaseInvoke(true, true, true, true);
-        SceneManager.LoadScene(2);
+        SceneManager.LoadScene(sceneToLoad);
     }
     public object getfireBaseData(int returnInfo)
     {
         
         return _userDB.Child(userID).Child(fireBaseKeys[returnInfo]).Value;
     }
-    public bool DataBaseInvoke(bool changeName, bool changelevel, bool changeScore, bool changeAvatar)
+    // The task gives whether the transaction succeeded, once it has completed.
+    public Task<bool> DataBaseInvoke(bool changeName, bool changelevel, bool changeScore, bool changeAvatar)
     {
         bool returned = false;
         
@@ -90,7 +94,7 @@ public class fireBaseManager : MonoBehaviour {
         level = PlayerPrefs.GetInt(fireBaseKeys[2]);
         UserAvatar = PlayerPrefs.GetInt(fireBaseKeys[3]);
         DatabaseReference reference = FirebaseDatabase.DefaultInstance.GetReference("Users");
-               reference.RunTransaction(AddScoreTransaction)
+               return reference.RunTransaction(AddScoreTransaction)
   .ContinueWith(task => {
       if (task.Exception != null)
       {
@@ -100,8 +104,8 @@ public class fireBaseManager : MonoBehaviour {
       {
           returned = true;        
       }
+      return returned;
   });
-        return returned;
         
             
     }

@@ -1,6 +1,6 @@
 /*
- * Stand-in for the Firebase SDK (App, Realtime Database, Auth): the database is an in-memory tree
- * of this device, and reads and transactions complete at once; the scripts' ContinueWith
+ * Stand-in for the Firebase SDK (App, Realtime Database, Auth, the task extension): the database is
+ * an in-memory tree of this device, and reads and transactions complete at once; the scripts'
  * continuations then run on the engine's loop.
  */
 using System;
@@ -14,6 +14,16 @@ namespace Firebase
     {
         public static FirebaseApp DefaultInstance { get; } = new FirebaseApp();
         internal string databaseUrl;
+    }
+}
+
+namespace Firebase.Extensions
+{
+    public static class TaskExtension
+    {
+        // Runs the continuation on the engine's loop, which stands for Unity's main thread.
+        public static Task ContinueWithOnMainThread<T>(this Task<T> task, Action<Task<T>> continuation) =>
+            task.ContinueWith(continuation, UnityEngine.Engine.MainThread);
     }
 }
 

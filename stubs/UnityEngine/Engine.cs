@@ -26,6 +26,7 @@ namespace UnityEngine
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static int sceneToLoad = -1;
         static readonly Loop loop = new Loop();
+        internal static TaskScheduler MainThread => loop;
 
         sealed class Loop : TaskScheduler
         {
