@@ -153,8 +153,9 @@ public class puckProps : MonoBehaviour
         // The pre-increment places the piece one square further on each call.
         GetComponent<RectTransform>().position = squarMoves[++from].GetComponent<RectTransform>().position;
 
-        //on puck win, show animation
-        if (from >= 8 * 9 + 4)
+        //on puck win, show animation: the fort is the last square of either path (index 73, or 83
+        //after a -1 start)
+        if (from == squarMoves.Count - 1)
         {
             transform.GetChild(1).gameObject.GetComponent<Image>().enabled = true;
         }

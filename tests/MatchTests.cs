@@ -79,6 +79,20 @@ namespace Tests
         }
 
         [Fact]
+        public void TheCrownShowsOnceAPieceReachesItsFort()
+        {
+            // red1 goes out by the special move (84 squares to its fort) and stops seven short;
+            // red2 goes out by a normal move (74 squares) and reaches its fort.
+            var run = Match(new[] { "call gameController stopWaitingforFlip" }.Concat(Place("red1", 76)).Append("wait 12").ToArray());
+            string shown = run.Show();
+            Assert.Contains("redHome2: pieces red1", shown);
+            Assert.DoesNotContain("crown: image", shown);
+            shown = run.Do("call gameController Networkmove red2 5", "wait 1", "call gameController Networkmove red2 69", "wait 12", "show");
+            Assert.Contains("fortRed: pieces red2", shown);
+            Assert.Single(shown.Split('\n'), l => l.StartsWith("crown: image"));
+        }
+
+        [Fact]
         public void ComputerLandsOnASafeHouseUnlessAnotherColourHoldsIt()
         {
             // The computer flips 3: yellow1 goes from square35 to square38, yellow2 from square37
