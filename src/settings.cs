@@ -72,10 +72,10 @@ public class settings : MonoBehaviour
     //sets up the sliders to what the playerprefs say, and sets up the reference for the background music object
     private void Start()
     {
-        // GetFloat returns 0 for a missing key, so after clearUserData, or before any save, both
-        // sliders start at zero.
-        GameObject.Find("musicSlider").GetComponent<Slider>().value = PlayerPrefs.GetFloat("music");
-        GameObject.Find("audioSlider").GetComponent<Slider>().value = PlayerPrefs.GetFloat("audioFX");
+        // A missing key, before any save or after clearUserData, reads as full volume, as the audio
+        // sources start; read as zero, the sliders' change handlers muted both and saved zero.
+        GameObject.Find("musicSlider").GetComponent<Slider>().value = PlayerPrefs.GetFloat("music", 1);
+        GameObject.Find("audioSlider").GetComponent<Slider>().value = PlayerPrefs.GetFloat("audioFX", 1);
 
         if (BGmusic != null)
         {

@@ -44,7 +44,7 @@ namespace Tests
         }
 
         [Fact]
-        public void VolumesComeBackWhenASceneLoadsAndClearDataZeroesThem()
+        public void VolumesComeBackWhenASceneLoadsAndClearDataResetsThem()
         {
             var run = new HostRun(HostRun.SignIn("listener"), "click settingsButton", "set musicSlider 0.4", "set audioSlider 0.7", "click settingsClose", "click playOnline");
             string shown = run.Show();
@@ -63,8 +63,7 @@ namespace Tests
             Assert.Equal("", run.Show());
             run.Do(HostRun.SignIn("leaver"));
             string shown = run.Show();
-            Assert.Contains("musicSlider: slider 0", shown);
-            Assert.DoesNotContain("musicSlider: slider 0.5", shown);
+            Assert.Contains("musicSlider: slider 1", shown);
         }
 
         [Fact]
