@@ -210,8 +210,8 @@ public class play : MonoBehaviour
 			StartCoroutine(AICoordinator(playerpucks));
 			//set the flip/play button's test back to play
 			GameObject.Find("flip").GetComponentInChildren<Text>().text = "Flip";
-			//update the pass/play button to indicate to the next player that they can play now
-			GameObject.Find("flip").GetComponent<Button>().interactable = true;
+			//keep the pass/play button off while the automatic move plays; the next turn's waitForFlip turns it on
+			GameObject.Find("flip").GetComponent<Button>().interactable = false;
 		}
 		else
 		{

@@ -77,7 +77,7 @@ public class settings : MonoBehaviour
         GameObject.Find("musicSlider").GetComponent<Slider>().value = PlayerPrefs.GetFloat("music", 1);
         GameObject.Find("audioSlider").GetComponent<Slider>().value = PlayerPrefs.GetFloat("audioFX", 1);
 
-        if (BGmusic != null)
+        if (BGmusic == null)
         {
             BGmusic = GameObject.Find("BGmusic").GetComponent<AudioSource>();
         }

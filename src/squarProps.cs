@@ -96,12 +96,13 @@ public class squarProps : MonoBehaviour
             if (pucks[i] == puck)
             {
                 pucks.RemoveAt(i);
+                ArrangePucks();
                 return true;
             }
         }
 
-        // Returns false when the piece is not on this square; the remaining pieces keep their
-        // current positions in either case.
+        // Returns false when the piece is not on this square; when it was, the pieces left are
+        // spread out again.
         return false;
     }
 
