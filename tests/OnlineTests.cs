@@ -112,6 +112,21 @@ namespace Tests
         }
 
         [Fact]
+        public void FourPlayersLeftByOneAreRankedByTheStepsStillToGo()
+        {
+            // Steps still to go: red 324, yellow 329, blue 334, and green, who leaves, 335.
+            var run = new HostRun(new[] { "1", "2", "3", "4" }.SelectMany(d => Online(d, "player" + d, "room1", 4)).ToArray());
+            run.Do("wait 2", "device 1", "call gameController stopWaitingforFlip", "call gameController Networkmove red1 -1",
+                "device 2", "call gameController Networkmove yellow1 -1", "device 4", "call gameController Networkmove blue1 -1", "wait 0.2",
+                "device 1", "call gameController Networkmove red1 10", "device 2", "call gameController Networkmove yellow1 5", "wait 2",
+                "device 3", "click back", "click Yes", "wait 1");
+            string shown = run.Do("device 1", "show", "device 2", "show", "device 4", "show");
+            Assert.Contains("1: win: text \"Network error\\nYou won 8000and 500 experience\"", shown);
+            Assert.Contains("2: loose: text \"Network error\\nYou lost\\nYou're second, you received 250 experience\"", shown);
+            Assert.Contains("4: loose: text \"Network error\\nYou lost\\nYou're third, you received 125 experience\"", shown);
+        }
+
+        [Fact]
         public void ADeviceLeftAloneShowsANetworkError()
         {
             var run = new HostRun(Online("1", "alice", "room1").Concat(Online("2", "bob", "room1")).ToArray());
