@@ -73,7 +73,8 @@ public class settings : MonoBehaviour
     private void Start()
     {
         // A missing key, before any save or after clearUserData, reads as full volume, as the audio
-        // sources start; read as zero, the sliders' change handlers muted both and saved zero.
+        // sources start; read as zero, setting the sliders ran their change handlers, which muted
+        // both and saved zero.
         GameObject.Find("musicSlider").GetComponent<Slider>().value = PlayerPrefs.GetFloat("music", 1);
         GameObject.Find("audioSlider").GetComponent<Slider>().value = PlayerPrefs.GetFloat("audioFX", 1);
 
