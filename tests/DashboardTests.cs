@@ -64,6 +64,7 @@ namespace Tests
             run.Do(HostRun.SignIn("leaver"));
             string shown = run.Show();
             Assert.Contains("musicSlider: slider 1", shown);
+            Assert.DoesNotContain("musicSlider: slider 0.5", shown);
         }
 
         [Fact]
