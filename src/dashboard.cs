@@ -123,7 +123,7 @@ public class dashboard : Photon.MonoBehaviour, IRewardedVideoAdListener
 
         coins.text = PlayerPrefs.GetInt("score").ToString();
         int levelAux = 0;
-        while (PlayerPrefs.GetInt("level") >= Mathf.Pow(2f, (float)levelAux) * 1000f)
+        while (PlayerPrefs.GetInt("level") >= Mathf.Pow(2f, levelAux) * 1000f)
         {
             levelAux++;
         }

@@ -43,7 +43,7 @@ public class gameController : Photon.MonoBehaviour
 
         StartCoroutine(GetComponent<play>().randomflip(false));
 
-        yield return new WaitForSecondsRealtime((float)1.8);
+        yield return new WaitForSecondsRealtime(1.8f);
 
         StartCoroutine(GetComponent<play>().AICoordinator(AIPucks));
 
