@@ -246,7 +246,7 @@ public class gameController : Photon.MonoBehaviour
             foreach (var puck in redPucks)
                 GetComponent<play>().playerpucks[i++] = new squarContents(puck, redStart);
 
-            GameObject.Find("YellowName").GetComponentInChildren<Text>().text = nameDic[Random.Range(0, 10)];
+            GameObject.Find("YellowName").GetComponentInChildren<Text>().text = nameDic[Random.Range(0, nameDic.Length)];
             GameObject.Find("playerYellowStar").GetComponentInChildren<Text>().text = "0";
             GameObject.Find("playerYellow").GetComponent<Image>().sprite
                 = possibleAvatar[Random.Range(0, possibleAvatar.Length)];
@@ -315,7 +315,7 @@ public class gameController : Photon.MonoBehaviour
 
         yield return new WaitForSecondsRealtime(1);
 
-        if (flipTimer >= 5)
+        if (flipTimer >= leftTime)
         {
 
             syncTimer(leftTime - flipTimer);
