@@ -53,8 +53,7 @@ public class gameController : Photon.MonoBehaviour
     {
         if (networkGame && winningConditions(GetComponent<play>().playerpucks))
         {
-            object[] parms3 = { thisPlayer };
-            photonView.RPC("winningConditionsSync", PhotonTargets.AllBuffered, parms3);
+            photonView.RPC("winningConditionsSync", PhotonTargets.AllBuffered, thisPlayer);
             return true;
         }
 
@@ -294,8 +293,7 @@ public class gameController : Photon.MonoBehaviour
         {
             if (networkGame && winningConditions(GetComponent<play>().playerpucks))
             {
-                object[] parms3 = { thisPlayer };
-                photonView.RPC("winningConditionsSync", PhotonTargets.AllBuffered, parms3);
+                photonView.RPC("winningConditionsSync", PhotonTargets.AllBuffered, thisPlayer);
             }
             else if (!networkGame)
             {
@@ -347,8 +345,7 @@ public class gameController : Photon.MonoBehaviour
     {
         if (networkGame)
         {
-            object[] parms1 = { leftSeconds };
-            photonView.RPC("setTimer", PhotonTargets.All, parms1);
+            photonView.RPC("setTimer", PhotonTargets.All, leftSeconds);
         }
         else
         {
@@ -427,8 +424,7 @@ public class gameController : Photon.MonoBehaviour
 
         if (networkGame && winningConditions(GetComponent<play>().playerpucks))
         {
-            object[] parms3 = { thisPlayer };
-            photonView.RPC("winningConditionsSync", PhotonTargets.AllBuffered, parms3);
+            photonView.RPC("winningConditionsSync", PhotonTargets.AllBuffered, thisPlayer);
         }
         else if (!networkGame)
         {
@@ -513,8 +509,7 @@ public class gameController : Photon.MonoBehaviour
                     lastTurn = possiblePlayers.yellow;
                 }
 
-                object[] parms2 = { lastTurn };
-                photonView.RPC("playerTurn", PhotonTargets.AllBuffered, parms2);
+                photonView.RPC("playerTurn", PhotonTargets.AllBuffered, lastTurn);
 
             }
             else
@@ -604,11 +599,10 @@ public class gameController : Photon.MonoBehaviour
                 }
             }
 
-            object[] parms = { puck.name, numbersquars };
             // A capture (0) is not sent: every device replays the capturing move and sends the
             // piece home itself, and a second move(0) ran it home twice.
             if (numbersquars != 0)
-                photonView.RPC("Networkmove", PhotonTargets.OthersBuffered, parms);
+                photonView.RPC("Networkmove", PhotonTargets.OthersBuffered, puck.name, numbersquars);
         }
     }
 
@@ -620,16 +614,14 @@ public class gameController : Photon.MonoBehaviour
             if (flip)
             {
                 flipResults.Clear();
-                object[] parms2 = { flip, false, false, false, false, false, false };
-                photonView.RPC("seaShellFlip", PhotonTargets.OthersBuffered, parms2);
+                photonView.RPC("seaShellFlip", PhotonTargets.OthersBuffered, flip, false, false, false, false, false, false);
             }
             else
             {
                 flipResults.Add(open);
                 if (flipResults.Count == 6)
                 {
-                    object[] parms2 = { flip, flipResults[0], flipResults[1], flipResults[2], flipResults[3], flipResults[4], flipResults[5] };
-                    photonView.RPC("seaShellFlip", PhotonTargets.OthersBuffered, parms2);
+                    photonView.RPC("seaShellFlip", PhotonTargets.OthersBuffered, flip, flipResults[0], flipResults[1], flipResults[2], flipResults[3], flipResults[4], flipResults[5]);
                 }
 
             }
