@@ -83,9 +83,9 @@ public class ChooseRoom : MonoBehaviour {
 				// Listing "coins" for the lobby lets other clients' JoinRandomRoom filter on this
 				// stake.
 				RoomOptions opt = new RoomOptions() { MaxPlayers = (byte)roomPlayers, PlayerTtl = 2500, IsVisible = true, IsOpen = true, CustomRoomPropertiesForLobby = new string[] { "coins" } };
-				Hashtable _customProp2 = new Hashtable();
-				_customProp2.Add("coins", coinsToUse);
-				opt.CustomRoomProperties = _customProp2;
+				Hashtable _customProp = new Hashtable();
+				_customProp.Add("coins", coinsToUse);
+				opt.CustomRoomProperties = _customProp;
 
 				PhotonNetwork.CreateRoom(null, opt, null);
                 
