@@ -11,7 +11,7 @@ using UnityEngine.UI;
 
 namespace Example
 {
-    public static partial class Scenes
+    public static class Scenes
     {
         public static void Build(int index)
         {
